@@ -131,7 +131,7 @@ namespace UnityEngine {
 
 	/// The engine's own part, not Unity's API: the scene's objects and the frame loop.
 	public static class Engine {
-		public const float frame = 1f/64;
+		const float frame = 1f/64;
 		public static List<GameObject> objects = new List<GameObject>();
 		/// Set by the host: builds the scene that Application.LoadLevel names.
 		public static Action<string> loadScene;
@@ -208,7 +208,6 @@ namespace UnityEngine {
 	}
 
 	public struct Quaternion {
-		public float x, y, z, w;
 	}
 
 	public class Renderer : Component {

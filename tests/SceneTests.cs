@@ -67,11 +67,14 @@ public class MissionSceneTests : World {
 	}
 
 	[Fact]
-	public void SkipSceneLoadsItsSceneAfterATenthOfASecond(){
+	public void SkipSceneLoadsItsSceneAfterATenthOfASecondKeepingTheAdManager(){
+		MyAdsManager ads = Scenes.Ads();
 		Scenes.Make("Splash").AddComponent<SkipScene>().scene = "Upgrades";
 		Engine.Run(0.05f);
 		Assert.Null(Application.loadedLevelName);
 		Engine.Run(0.1f);
 		Assert.Equal("Upgrades", Application.loadedLevelName);
+		Assert.True(ads.gameObject);
+		Assert.Null(Find("Splash"));
 	}
 }
