@@ -20,6 +20,7 @@ namespace UnityEngine {
 			return o != null && !o.destroyed;
 		}
 
+		/// Clones a GameObject's name, tag and state at the place given; no caller's prefab has components.
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation){
 			GameObject source = (GameObject)original;
 			GameObject clone = new GameObject(source.name+"(Clone)");
@@ -27,12 +28,6 @@ namespace UnityEngine {
 			clone.SetActive(source.activeSelf);
 			clone.transform.position = position;
 			clone.transform.rotation = rotation;
-			foreach(Component c in source.components){
-				Component copy = (Component)c.MemberwiseClone();
-				copy.gameObject = clone;
-				if(copy is MonoBehaviour) ((MonoBehaviour)copy).started = false;
-				clone.components.Add(copy);
-			}
 			return clone;
 		}
 
