@@ -162,8 +162,7 @@ public class MyAdsManager : MonoBehaviour {
 			mainAds.showAdsAferSecondsBanners = N["timeoutBanner"].AsInt;
 			mainAds.showAdsAferSecondsFullscreen = N["timeoutFull"].AsInt;
 
-			// A missing key reads as 0; a zero interval makes the modulo in ShowFullScreen divide
-			// by zero.
+			// A missing key reads as 0; ShowFullScreen shows no ad for a zero interval.
 			mainAds.showEveryXCallsSinglePlayerGame = N["single"].AsInt;
 			mainAds.showEveryXWaves = N["wave"].AsInt;
 			mainAds.showEveryXPauses = N["pause"].AsInt;
@@ -218,25 +217,25 @@ public class MyAdsManager : MonoBehaviour {
 
 				print("Click Menu"+calledMenu);
 				// Fires on the last call of each cycle: with 3, on calls 2, 5, 8 counting from 0.
-				if((calledMenu%mainAds.showEveryXCallsMenus)==(mainAds.showEveryXCallsMenus-1)){
+				if(mainAds.showEveryXCallsMenus>0 && (calledMenu%mainAds.showEveryXCallsMenus)==(mainAds.showEveryXCallsMenus-1)){
 					FullScreen();
 				}
 				calledMenu++;
 			}else if(type==SceneType.singleplayer){
 				print("Click Single"+calledSingle);
-				if((calledSingle%mainAds.showEveryXCallsSinglePlayerGame)==(mainAds.showEveryXCallsSinglePlayerGame-1)){
+				if(mainAds.showEveryXCallsSinglePlayerGame>0 && (calledSingle%mainAds.showEveryXCallsSinglePlayerGame)==(mainAds.showEveryXCallsSinglePlayerGame-1)){
 					FullScreen();
 				}
 				calledSingle++;
 			}else if(type==SceneType.wave){
 				print("Click Wave"+calledWave);
-				if((calledWave%mainAds.showEveryXWaves)==(mainAds.showEveryXWaves-1)){
+				if(mainAds.showEveryXWaves>0 && (calledWave%mainAds.showEveryXWaves)==(mainAds.showEveryXWaves-1)){
 					FullScreen();
 				}
 				calledWave++;
 			}else if(type==SceneType.pause){
 				print("Click Pause"+calledPause);
-				if((calledPause%mainAds.showEveryXPauses)==(mainAds.showEveryXPauses-1)){
+				if(mainAds.showEveryXPauses>0 && (calledPause%mainAds.showEveryXPauses)==(mainAds.showEveryXPauses-1)){
 					FullScreen();
 				}
 				calledPause++;
@@ -246,9 +245,12 @@ public class MyAdsManager : MonoBehaviour {
 
 	void FullScreen(){
 		print("Whop");
-		// Empty whatAds throws here; FullScreen is reachable before DoAds has filled it.
+		// whatAds is empty before DoAds has filled it, or when the server weighs every network 0:
+		// then AdMob, as without a reply.
 		int num = Random.RandomRange(0,whatAds.Count);
-		if(whatAds[num]==0){
+		if(whatAds.Count==0){
+			StartInterstitialAd();
+		}else if(whatAds[num]==0){
 			GoogleAnalyticsMine.ShowFullScreenAd("Admob");
 			StartInterstitialAd();
 		}else if(whatAds[num]==1){

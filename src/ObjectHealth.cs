@@ -21,11 +21,11 @@ public class ObjectHealth : MonoBehaviour {
 		if(!isPLayer){
 			room.UpdateObjectHealth(health*1f/startHealth*1f);
 		}
-		if(health<=0){
+		// Only the hit that takes health to zero or below spawns the wreck and fails the mission.
+		if(health<=0 && health+damage>0){
 			if(destroyedPrefab){
 				Instantiate(destroyedPrefab,transform.position,transform.rotation);
 			}
-			// Every hit at or below zero calls MissionFailed again and spawns another wreck.
 			room.MissionFailed();
 		}
 	}

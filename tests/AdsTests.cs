@@ -100,6 +100,14 @@ public class AdsTests : World {
 		Assert.Equal(new[]{ 5 }, Shown(MyAdsManager.SceneType.pause, 5));
 	}
 
+	[Fact]
+	public void AReplyWithoutAnIntervalOrNetworksShowsNoAdForThatTypeAndAdMobForTheOthers(){
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:"+Serve("{\"single\":1}"));
+		Engine.Run(0.5f);
+		Assert.Empty(Shown(MyAdsManager.SceneType.menu, 3));
+		Assert.Equal(new[]{ 1, 2 }, Shown(MyAdsManager.SceneType.singleplayer, 2));
+	}
+
 	class Receiver : MonoBehaviour {
 		public int reward;
 
