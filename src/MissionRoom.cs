@@ -213,7 +213,7 @@ public class MissionRoom : MonoBehaviour {
 		if(mType==0){
 			// Wave count grows by one every four completions: counter 0 to 3 gives one wave, 4
 			// gives two.
-			float objNum = 1+(missionNumber*1f)/4f;
+			float objNum = 1+missionNumber/4f;
 			if((int)objNum==1){
 				objective = "Survive one wave.";
 			}else{
@@ -230,7 +230,7 @@ public class MissionRoom : MonoBehaviour {
 			objective ="Protect objective for "+objNum+" seconds.";
 			type="PROTECTION";
 		}else if(mType == 3){
-			float objNum = 1+(missionNumber*1f)/4f;
+			float objNum = 1+missionNumber/4f;
 			if((int)objNum==1){
 				objective = "Protect objective for one wave.";
 			}else{

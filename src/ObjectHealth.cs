@@ -16,10 +16,10 @@ public class ObjectHealth : MonoBehaviour {
 		health-=damage;
 		if(glass && isPLayer){
 			// Glass becomes opaque as health drops: half health gives alpha 0.5.
-			glass.alpha = 1f - (health*1f/startHealth*1f);
+			glass.alpha = 1f - (health*1f/startHealth);
 		}
 		if(!isPLayer){
-			room.UpdateObjectHealth(health*1f/startHealth*1f);
+			room.UpdateObjectHealth(health*1f/startHealth);
 		}
 		// Only the hit that takes health to zero or below spawns the wreck and fails the mission.
 		if(health<=0 && health+damage>0){

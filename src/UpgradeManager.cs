@@ -143,9 +143,7 @@ public class UpgradeManager : MonoBehaviour {
 	/// Price grows with the square of the level: lvl²·y/x, so damage level 3 costs 9·150/3 = 450.
 	/// </summary>
 	int Price(int lvl,int x, int y){
-		float adClap = (lvl*1f)*((lvl*1f/x*1f))*y*1f;
-
-		return (int)adClap;
+		return (int)(lvl*(lvl*1f/x)*y);
 	}
 
 	public void Back(){
